@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class Interactor : MonoBehaviour
+{
+    private Interactable activeInteractable;
+    [HideInInspector] 
+    public bool canInteract = true;
+    
+    private void OnTriggerEnter(Collider other)
+    {
+
+        if(!canInteract)
+            return;
+        
+        Interactable interactable = other.GetComponent<Interactable>();
+
+        if (!interactable)
+            return;
+
+        // Only one interactable is active at a time. Entering a new one hides the previous one's
+        // prompt.
+        if (activeInteractable)
+        {
+            activeInteractable.SetInteractor(null);
+        }
+
+        activeInteractable = interactable;
+        activeInteractable.SetInteractor(this);
+
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        Interactable interactable = other.GetComponent<Interactable>();
+
+        if (!interactable)
+            return;
+
+        // Leaving an interactable that is not the active one changes nothing.
+        if (activeInteractable == interactable)
+        {
+            activeInteractable.SetInteractor(null);
+            activeInteractable = null;
+        }
+    }
+
+    private void Update()
+    {
+        if(!canInteract)
+            return;
+        
+        // activeInteractable stays set, so the action runs on every frame the button is held while
+        // canInteract is true.
+        if (Input.GetButton("Interact") && activeInteractable)
+        {
+            activeInteractable.SetInteractor(null);
+            activeInteractable.TriggerAction();
+        }
+    }
+}
