@@ -151,8 +151,8 @@ public class DialogView : MonoBehaviour {
 	}
 
 	private void UpdatePortraits(ActorId initiator, ActorId overrideId) {
-		// An entry's own actor wins over the initiator unless it is Unset.
-		var currentActor = overrideId != ActorId.Unset ? overrideId : initiator;
+		// An entry's own actor wins over the initiator unless it is None.
+		var currentActor = overrideId != ActorId.None ? overrideId : initiator;
 		if (currentActor == ActorId.Player) {
 			_playerImage.sprite = Game.GameConfig.PlayerConfigConfig.PlayerSprite;
 			_playerImage.gameObject.SetActive(true);
