@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { DontSave = 52 }
+    public enum HideFlags { DontSave }
 
     public enum ForceMode { VelocityChange }
 
