@@ -46,6 +46,11 @@ public class GameController : MonoBehaviour
         StartFirstLevel(_gameConfig.LevelConfigs[_currentLevel]);
     }
 
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= SceneLoaded;
+    }
+
     private void StartFirstLevel(LevelConfig levelConfig)
     {
         GameModel.Instance.SetCurrentLevelConfig(levelConfig);

@@ -49,9 +49,9 @@ public class Interactor : MonoBehaviour
         if(!canInteract)
             return;
         
-        // activeInteractable stays set, so the action runs on every frame the button is held while
-        // canInteract is true.
-        if (Input.GetButton("Interact") && activeInteractable)
+        // activeInteractable stays set, so the action runs once for each press while canInteract is
+        // true.
+        if (Input.GetButtonDown("Interact") && activeInteractable)
         {
             activeInteractable.SetInteractor(null);
             activeInteractable.TriggerAction();

@@ -8,10 +8,15 @@ public class LevelController : MonoBehaviour
     {
         Game.GameModel.IsPlayerMovementEnabled = false;
         
-        // Stays subscribed, so every level loaded later by StartNextLevel also reaches
-        // OnSceneLoaded.
+        // Stays subscribed until destroyed, so every level loaded later by StartNextLevel also
+        // reaches OnSceneLoaded.
         SceneManager.sceneLoaded += OnSceneLoaded;
         SceneManager.LoadScene(Game.CurrentLevelConfig.SceneName, LoadSceneMode.Additive);
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)

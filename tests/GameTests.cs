@@ -160,6 +160,11 @@ public class GameTests
         Assert.True(loader == null);
         Assert.Null(Shown("GameOverText"));
         Assert.Equal(Line(Game.GameConfig.StartViewText, Color.white), Shown("StartText"));
+
+        StartGame();
+        TalkUntilQuestion("Vertical=1", "Carter prompt");
+        Play("Submit", "25");
+        Assert.Equal(3, log.FindAll(message => message == "Sound: ChurchBell").Count);
     }
 
     [Fact]
@@ -171,6 +176,8 @@ public class GameTests
         Assert.Equal(Line(Game.GameConfig.Credits[0].Text, Color.white), Shown("DialogText"));
         Play("Interact", "1");
         Assert.Equal(Line(Game.GameConfig.Credits[1].Text, Color.white), Shown("DialogText"));
+        Play("Interact 2");
+        Assert.Null(Shown("DialogText"));
     }
 
     [Fact]

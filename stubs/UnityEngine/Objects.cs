@@ -18,6 +18,7 @@ namespace UnityEngine
             obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
+                gameObject.components.OfType<MonoBehaviour>().Where(behaviour => behaviour && behaviour.awoken).ToList().ForEach(behaviour => Engine.Send(behaviour, "OnDestroy"));
                 gameObject.components.ForEach(component => component.destroyed = true);
                 gameObject.transform.children.ForEach(child => Destroy(child.gameObject));
             }
