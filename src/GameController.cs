@@ -150,13 +150,13 @@ public class GameController : MonoBehaviour
     {
         var colorGradingSettings = postProcessing.colorGrading.settings;
 
-        var oScale = Mathf.SmoothStep(1f, 0f, t);
-        var oBrightness = Mathf.SmoothStep(1f, 2f, t);
-        var oClip = Mathf.SmoothStep(1f, 2f, t);
+        var saturation = Mathf.SmoothStep(1f, 0f, t);
+        var contrast = Mathf.SmoothStep(1f, 2f, t);
+        var redGain = Mathf.SmoothStep(1f, 2f, t);
         
-        colorGradingSettings.channelMixer.red.Set(oClip, 0f, 0f);
-        colorGradingSettings.basic.saturation = oScale;
-        colorGradingSettings.basic.contrast = oBrightness;
+        colorGradingSettings.channelMixer.red.Set(redGain, 0f, 0f);
+        colorGradingSettings.basic.saturation = saturation;
+        colorGradingSettings.basic.contrast = contrast;
         colorGradingSettings.tonemapping.neutralBlackOut = Mathf.SmoothStep(-0.09f, 0f, t);
         
         // The settings are a value copy, so changes apply only once written back.

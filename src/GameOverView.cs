@@ -15,9 +15,9 @@ public class GameOverView : MonoBehaviour
     private bool _isCompletelyVisible;
     private bool _isAnyKeyPressed;
 
-    public void SetRestartAction(Action fadeOutAction)
+    public void SetRestartAction(Action restartAction)
     {
-        _anyKeyPressedAction = fadeOutAction;
+        _anyKeyPressedAction = restartAction;
     }
 
     void Start()

@@ -21,15 +21,15 @@ public class LevelConfig : ScriptableObject
     [Header("NPC List")]
     public List<NpcLevelConfig> NpcList;
     
-    public NpcLevelConfig GetNpcLevelConfig(ActorId npdiId)
+    public NpcLevelConfig GetNpcLevelConfig(ActorId npcId)
     {
         // A missing actor logs an error and returns null. The log names the scene of
         // Game.CurrentLevelConfig, not of this asset.
-        NpcLevelConfig config = NpcList.Find(config => { return config.ActorId.Equals(npdiId); });
+        NpcLevelConfig config = NpcList.Find(config => { return config.ActorId.Equals(npcId); });
 
         if (config == null)
         {
-            Debug.LogError(npdiId + " missing in " + Game.CurrentLevelConfig.SceneName);
+            Debug.LogError(npcId + " missing in " + Game.CurrentLevelConfig.SceneName);
         }
         
         return config;
