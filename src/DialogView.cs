@@ -196,7 +196,7 @@ public class DialogView : MonoBehaviour {
 		// Clearing the data stops Update from reading input during the close animation.
 		_dialogData = null;
 		_isChoiceActive = false;
-		_openDialogTween = _openDialogTween = transform.DOScale(Vector3.zero, Game.GameConfig.DialogConfig.CloseAnimationDuration).OnComplete(OnDialogClosed);
+		_openDialogTween = transform.DOScale(Vector3.zero, Game.GameConfig.DialogConfig.CloseAnimationDuration).OnComplete(OnDialogClosed);
 	}
 
 	private void OnDialogClosed() {
